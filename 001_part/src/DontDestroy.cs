@@ -1,0 +1,17 @@
+/*
+ * Keeps the object this sits on alive when a new scene loads.
+ */
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		DontDestroyOnLoad(this);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
