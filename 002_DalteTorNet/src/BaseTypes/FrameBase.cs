@@ -4,7 +4,7 @@ using DalteTor.Net.Patterns;
 
 namespace DalteTor.Net.BaseTypes
 {
-    public abstract class FrameBase<K, V> : IFrame<K, V>
+    public abstract class FrameBase<K, V> : IFrame<K, V>, IDisposable
     {
 
         protected IStream<K, V> _stream;

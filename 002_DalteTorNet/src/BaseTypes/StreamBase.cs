@@ -1,10 +1,9 @@
-using DalteTor.Net.Managers;
 using DalteTor.Net.Patterns;
 using System.Threading;
 
 namespace DalteTor.Net.BaseTypes
 {
-    public abstract class StreamBase<K, V> : InteropSyncBase, IStream<K,V>, IPollableStream, IPushingStream
+    public abstract class StreamBase<K, V> : InteropSyncBase, IStream<K,V>, IPollableStream, IPushingStream, IStream
     {
         private bool _isEnabled;
 

@@ -81,7 +81,7 @@ namespace DalteTor.Net.ColorImage
                 remainingFrames = 0;
                 
                 EngineErrorHandler.Handle(
-                    Manager.Client.GetRawImageFrame(_generator.ClientID, ref _frame, _imageData, _frameSize, ref remainingFrames), "Failed calling GetRawImageFrame");
+                    Interop.Manager.Client.GetRawImageFrame(_generator.ClientID, ref _frame, _imageData, _frameSize, ref remainingFrames), "Failed calling GetRawImageFrame");
 
                 RemainingFrames = remainingFrames;
 
@@ -93,7 +93,7 @@ namespace DalteTor.Net.ColorImage
             }
             catch (UnexpectedValueException)
             {
-                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.Polling)
+                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.POLL)
                 {
                     //Not ready for pulling yet because of buffer delay.
                     _stream.NextFrameEvent.Reset();

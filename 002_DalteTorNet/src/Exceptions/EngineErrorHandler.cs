@@ -25,7 +25,7 @@ namespace DalteTor.Net.Exceptions
             {
                 case DALTETOR_ERROR_e.DALTETOR_ERROR_OK:
                     break;
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_GENERAL_ERROR:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_GENERIC:
                     // Only the generic cases append the code. Concatenating the enum gives its
                     // name when the value is defined and its number otherwise, so an undefined
                     // value 42 yields "... errorCode = 42".

@@ -129,4 +129,15 @@ namespace DalteTor.Net.Patterns
         /// </summary>
         public T4 Item4 { get; set; }
     }
+
+    /// <summary>
+    /// Builds tuples with their types inferred from the items.
+    /// </summary>
+    internal static class Tuple
+    {
+        public static Tuple<T1, T2> Create<T1, T2>(T1 item1, T2 item2)
+        {
+            return new Tuple<T1, T2>(item1, item2);
+        }
+    }
 }

@@ -1,6 +1,5 @@
 using DalteTor.Net.BaseTypes;
 using DalteTor.Net.Interop.Types;
-using DalteTor.Net.Lib;
 using DalteTor.Net.Patterns;
 using DalteTor.Net.Exceptions;
 using DalteTor.Net.Interop;
@@ -67,7 +66,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
         /// according to a clock that is compatible with the system clock.</param>
         /// <param name="skeletonsData">The skeleton data array to store</param>
         /// <param name="edges">The edges data to store</param>
-        internal void StoreSkeletonData(FrameKey frameKey, long timestamp, NativeSkeletonStruct[] skeletonsData, FrameEdges edges)
+        internal void StoreSkeletonData(FrameKey frameKey, long timestamp, NativeSkeleton[] skeletonsData, FrameEdges edges)
         {
             DataPool<FrameKey, Skeleton[]>.Entry e = DataPool.CheckOutFreeEntryForUpdate();
             if (e.Value == null)
@@ -75,14 +74,14 @@ namespace DalteTor.Net.ExtremeMotion.Data
                 e.Value = new Skeleton[skeletonsData.Length];
             }
 
-            // Initiate a Skeleton array from a NativeSkeletonStruct array
+            // Initiate a Skeleton array from a NativeSkeleton array
             int i = 0;
             
             do
             {
-                NativeSkeletonStruct s = skeletonsData[i];
-                e.Value[i] = new Skeleton(new Point(s.position.x, s.position.y, s.position.z, s.position.imgCoordNormX, s.position.imgCoordNormY), new HeadAngle(s.skeletonHeadAngle),
-                    (int)s.ID, s.state, edges, s.eyeMatrix);
+                NativeSkeleton s = skeletonsData[i];
+                e.Value[i] = new Skeleton(s.joints, new HeadAngle(s.headAngle),
+                    s.skeletonId, s.state, edges, new Proximity(s.skeletonProximity));
             } while (++i < skeletonsData.Length);
 
             e.Key = frameKey;

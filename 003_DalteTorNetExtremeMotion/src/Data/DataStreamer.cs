@@ -68,7 +68,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
                 //   with sensor like Kinect (can be left unused with standalone streams)
 
                 // This calls may throw exceptions
-                EngineErrorHandler.Handle(Manager.Client.GetSkeletonFrame(_generator.ClientID, out _frame, _frameSize, out remainingFrames), "Failed calling GetSkeletonFrame");
+                EngineErrorHandler.Handle(DalteTor.Net.Interop.Manager.Client.GetSkeletonFrame(_generator.ClientID, ref _frame, _frameSize, ref remainingFrames), "Failed calling GetSkeletonFrame");
 
                 timestamp = _frame.header.timestamp;
                 RemainingFrames = remainingFrames;
@@ -79,7 +79,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
             {
                 // This exception is thrown with status of DALTETOR_WARNING_NO_DATA_AVAIALBLE from the native plugin
                 // by GetSkeletonFrame. If the frame is corrupt then reset the event and return false
-                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.PullAccurateData)
+                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.POLL)
                 {
                     _stream.NextFrameEvent.Reset();
                 }
@@ -90,7 +90,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
 
             if (_generator.IgnoreTrackedFrames)
             {
-                if (_frame.skeletonData[0].state == TrackingState.TrackingStateEstimated)
+                if (_frame.skeletonData[0].state == TrackingState.Calibrating)
                     _generator.IgnoreTrackedFrames = false;
                 else
                     return false;
@@ -106,23 +106,23 @@ namespace DalteTor.Net.ExtremeMotion.Data
         {
             int count = 10;
             _clientWarnings.Initialize();
-            EngineErrorHandler.Handle(Manager.Client.GetLatestWarnings(_clientWarnings, ref count), "Failed calling GetLatestWarning");
+            EngineErrorHandler.Handle(DalteTor.Net.Interop.Manager.Client.GetLatestWarnings(_clientWarnings, ref count), "Failed calling GetLatestWarning");
             FrameEdges edges = FrameEdges.None;
             for (int k = 0; k < count; ++k)
             {
                 var wrn = (DALTETOR_WARNING_e)_clientWarnings[k];
                 switch (wrn)
                 {
-                    case DALTETOR_WARNING_e.DALTETOR_WARNING_TOO_FAR:
+                    case DALTETOR_WARNING_e.TOO_FAR_FROM_CAMERA:
                         edges |= FrameEdges.Far;
                         break;
-                    case DALTETOR_WARNING_e.DALTETOR_WARNING_TOO_CLOSE:
+                    case DALTETOR_WARNING_e.TOO_CLOSE_TO_CAMERA:
                         edges |= FrameEdges.Near;
                         break;
-                    case DALTETOR_WARNING_e.DALTETOR_WARNING_LEFT_EDGE:
+                    case DALTETOR_WARNING_e.CLOSE_TO_EDGE_LEFT:
                         edges |= FrameEdges.Left;
                         break;
-                    case DALTETOR_WARNING_e.DALTETOR_WARNING_RIGHT_EDGE:
+                    case DALTETOR_WARNING_e.CLOSE_TO_EDGE_RIGHT:
                         edges |= FrameEdges.Right;
                         break;
                     default:

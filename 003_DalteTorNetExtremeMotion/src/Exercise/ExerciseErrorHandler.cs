@@ -14,13 +14,13 @@ namespace DalteTor.Net.ExtremeMotion.Exercise
 	    {
 		    switch (returnValue)
 		    {
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_EXERCISES_XML_FILE_NOT_FOUND:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_EXERCISES_MISSING_XML_FILE:
                     throw new GenericEngineErrorException(msg + " Could not find exercises xml file");
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_CONFIGURATION_INVALID_XML_VERSION:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_EXERCISES_XML_INVALID_VERSION:
                     throw new GenericEngineErrorException(msg + " Exercises xml file is in invalid version");
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_MISSING_REQUIRED_XML_ELEMENT:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_EXERCISES_XML_TAG_MISSING:
                     throw new GenericEngineErrorException(msg + " Could not find required element in exercises xml file");
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_CONFIGURATION_ELEMENT_INVALID:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_EXERCISES_XML_TAG_MALFORMAT:
                     throw new GenericEngineErrorException(msg + " Configuration element in exercises xml file was in an invalid format");
                 
 			    default:

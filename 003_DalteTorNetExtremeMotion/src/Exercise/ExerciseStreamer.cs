@@ -70,7 +70,7 @@ namespace DalteTor.Net.ExtremeMotion.Exercise
                 //   with sensor like Kinect (can be left unused with standalone streams)
 
                 // This calls may throw exceptions
-                EngineErrorHandler.Handle(Manager.Client.GetExerciseFrame(_generator.ClientID, out _frame, _frameSize, out remainingFrames), "Failed calling GetExerciseFrame");
+                EngineErrorHandler.Handle(DalteTor.Net.Interop.Manager.Client.GetExerciseFrame(_generator.ClientID, ref _frame, _frameSize, ref remainingFrames), "Failed calling GetExerciseFrame");
 
                 timestamp = _frame.header.timestamp;
                 RemainingFrames = remainingFrames;
@@ -82,7 +82,7 @@ namespace DalteTor.Net.ExtremeMotion.Exercise
             {
                 // This exception is thrown with status of DALTETOR_WARNING_NO_DATA_AVAIALBLE from the native plugin
                 // by GetExerciseFrame. If the frame is corrupt then reset the event and return false
-                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.PullAccurateData)
+                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.POLL)
                 {
                     _stream.NextFrameEvent.Reset();
                 }
@@ -103,19 +103,19 @@ namespace DalteTor.Net.ExtremeMotion.Exercise
             ExerciseWarnings exerciseWarnings = ExerciseWarnings.None;
             int count = 10;
             _clientWarnings.Initialize();
-            EngineErrorHandler.Handle(Manager.Client.GetLatestWarnings(_clientWarnings, ref count), "Failed calling GetLatestWarning");
+            EngineErrorHandler.Handle(DalteTor.Net.Interop.Manager.Client.GetLatestWarnings(_clientWarnings, ref count), "Failed calling GetLatestWarning");
             for (int k = 0; k < count; ++k)
             {
                 var wrn = (DALTETOR_WARNING_e)_clientWarnings[k];
                 switch (wrn)
                 {
-                    case DALTETOR_WARNING_e.DALTETOR_WARNING_SHOULDERS_LEFT:
+                    case DALTETOR_WARNING_e.LEFT_SHRUG:
                         exerciseWarnings |= ExerciseWarnings.LeftShrug;
                         break;
-                    case DALTETOR_WARNING_e.DALTETOR_WARNING_SHOULDERS_RIGHT:
+                    case DALTETOR_WARNING_e.RIGHT_SHRUG:
                         exerciseWarnings |= ExerciseWarnings.RightShrug;
                         break;
-                    case DALTETOR_WARNING_e.DALTETOR_WARNING_HEAD_TILT:
+                    case DALTETOR_WARNING_e.HEAD_TILT:
                         exerciseWarnings |= ExerciseWarnings.HeadTilt;
                         break;
                     default:

@@ -67,7 +67,7 @@ namespace DalteTor.Net.ExtremeMotion.Gesture
                 uint remainingFrames = 0;
 
                 // This calls may throw exceptions
-                EngineErrorHandler.Handle(Manager.Client.GetGesturesFrame(_generator.ClientID, out _frame, _frameSize, out remainingFrames), "Failed calling GetSkeletonFrame");
+                EngineErrorHandler.Handle(DalteTor.Net.Interop.Manager.Client.GetGesturesFrame(_generator.ClientID, ref _frame, _frameSize, ref remainingFrames), "Failed calling GetSkeletonFrame");
                
                 timestamp = _frame.header.timestamp;
                 RemainingFrames = remainingFrames;
@@ -78,7 +78,7 @@ namespace DalteTor.Net.ExtremeMotion.Gesture
             {
                 // This exception is thrown with status of DALTETOR_WARNING_NO_DATA_AVAIALBLE from the native plugin
                 // by GetGesturesFrame. If the frame is corrupt then reset the event and return false
-                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.PullAccurateData)
+                if (RuntimeProperties.StreamingPolicy == StreamingPolicy.POLL)
                 {
                     _stream.NextFrameEvent.Reset();
                 }
@@ -160,7 +160,7 @@ namespace DalteTor.Net.ExtremeMotion.Gesture
                                     }
                                     break;
                                 default:
-                                    RecognitionErrorHandler.Handle(DALTETOR_ERROR_e.DALTETOR_ERROR_INVALID_GESTURE_TYPE, "Unknown gesture type: " + gesture_type);
+                                    RecognitionErrorHandler.Handle(DALTETOR_ERROR_e.DALTETOR_ERROR_UNEXPECTED_VALUE, "Unknown gesture type: " + gesture_type);
                                     break;
                             }
                         }

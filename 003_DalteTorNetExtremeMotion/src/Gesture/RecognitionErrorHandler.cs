@@ -9,19 +9,19 @@ namespace DalteTor.Net.ExtremeMotion.Gesture
         {
             switch (returnValue)
             {
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_MISSING_META_POSES_FILE:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_GESTURES_RECOG_MISSING_XML_FILE:
                     throw new GenericEngineErrorException(msg + " Could not find meta-poses file");
 
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_MISSING_POSES_FILE:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_GESTURES_RECOG_MISSING_SKL_FILE:
                     throw new GenericEngineErrorException(msg + " Could not find poses file");
 
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_ELEMENT_NOT_FOUND:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_GESTURES_RECOG_XML_TAG_MISSING:
                     throw new GenericEngineErrorException(msg + " Could not find required element in configuration file");
 
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_ELEMENT_IN_WRONG_FORMAT:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_GESTURES_RECOG_XML_TAG_MALFORMAT:
                     throw new GenericEngineErrorException(msg + " Configuration element was in an invalid format");
 
-                case DALTETOR_ERROR_e.DALTETOR_ERROR_WRONG_VERSION:
+                case DALTETOR_ERROR_e.DALTETOR_ERROR_GESTURES_RECOG_XML_INVALID_VERSION:
                     throw new GenericEngineErrorException(msg + " Got invalid version");
 
                 default:
