@@ -835,20 +835,18 @@ namespace DalteTor.Net.BaseTypes
                 {
                     // The colour and combined event handlers are disposed before shutting down.
                     // Shutdown runs only when the engine is past Idle and raises
-                    // GeneratorStateChanged as usual.
+                    // GeneratorStateChanged as usual; it takes the shared lock itself, so it runs
+                    // after the write-lock scope has ended. The shared lock is static and stays.
                     using (EnterWriteLock())
                     {
                         _allFramesStreamer.Handler.Dispose();
                         ColorImageStreamer.Handler.Dispose();
-                        if (IsInitialized)
-                        {
-                            Shutdown();
-                        }
-                        IsDisposed = true;
                     }
-                    // Disposed after the write-lock scope has ended. The IsDisposed check means a
-                    // second Dispose skips it.
-                    CommonInitializeLock.Dispose();
+                    if (IsInitialized)
+                    {
+                        Shutdown();
+                    }
+                    IsDisposed = true;
                 }
             }
         }
