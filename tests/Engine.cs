@@ -17,6 +17,24 @@ public static class Engine
     {
         File.WriteAllLines("scene.txt", lines);
     }
+
+    /// <summary>
+    /// Runs the game's frame loop in real time, 50 frames a second, until done, for five
+    /// seconds at most.
+    /// </summary>
+    public static bool StepUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 250; frame++)
+        {
+            UnityEngine.EngineLoop.Step(0.02f);
+            if (done())
+            {
+                return true;
+            }
+            Thread.Sleep(20);
+        }
+        return false;
+    }
 }
 
 public class Events<T>
