@@ -662,47 +662,55 @@ namespace DalteTor.Net.BaseTypes
                     }
                     else
                     {
-                        // fetch new frames and update ready frames.
-                        if (readyMap[this._colorImageStreamer.Stream] && this._colorImageStreamer.FrameHelper.IsReadyForSetArgs)
+                        try
                         {
-                            // A stream is fetched if its event is set or its streamer still
-                            // reports pending frames, so frames queued behind one signal do not
-                            // wait for the next callback. The manual-reset event is then reset so
-                            // the next wait blocks until the engine signals again.
-                            if (this._colorImageStreamer.Stream.NextFrameEvent.WaitOne(0) || this._colorImageStreamer.RemainingFrames > 0)
+                            // fetch new frames and update ready frames.
+                            if (readyMap[this._colorImageStreamer.Stream] && this._colorImageStreamer.FrameHelper.IsReadyForSetArgs)
                             {
-                                this._colorImageStreamer.FetchFrame();
-                                this._colorImageStreamer.Stream.NextFrameEvent.Reset();
+                                // A stream is fetched if its event is set or its streamer still
+                                // reports pending frames, so frames queued behind one signal do not
+                                // wait for the next callback. The manual-reset event is then reset so
+                                // the next wait blocks until the engine signals again.
+                                if (this._colorImageStreamer.Stream.NextFrameEvent.WaitOne(0) || this._colorImageStreamer.RemainingFrames > 0)
+                                {
+                                    this._colorImageStreamer.FetchFrame();
+                                    this._colorImageStreamer.Stream.NextFrameEvent.Reset();
+                                }
+                            }
+                            // The data, gesture and exercise streams follow the same rule, each looked
+                            // up by its fixed index.
+                            IStreamer<FrameKey> dataStreamer = _streamers[DATA_STREAMER_INDEX];
+                            if (readyMap[dataStreamer.Stream] && dataStreamer.FrameHelper.IsReadyForSetArgs)
+                            {
+                                if (dataStreamer.Stream.NextFrameEvent.WaitOne(0) || dataStreamer.RemainingFrames > 0)
+                                {
+                                    dataStreamer.FetchFrame();
+                                    dataStreamer.Stream.NextFrameEvent.Reset();
+                                }
+                            }
+                            IStreamer<FrameKey> gestureStreamer = _streamers[GESTURE_STREAMER_INDEX];
+                            if (readyMap[gestureStreamer.Stream] && gestureStreamer.FrameHelper.IsReadyForSetArgs)
+                            {
+                                if (gestureStreamer.Stream.NextFrameEvent.WaitOne(0) || gestureStreamer.RemainingFrames > 0)
+                                {
+                                    gestureStreamer.FetchFrame();
+                                    gestureStreamer.Stream.NextFrameEvent.Reset();
+                                }
+                            }
+                            IStreamer<FrameKey> exerciseStreamer = _streamers[EXERCISE_STREAMER_INDEX];
+                            if (readyMap[exerciseStreamer.Stream] && exerciseStreamer.FrameHelper.IsReadyForSetArgs)
+                            {
+                                if (exerciseStreamer.Stream.NextFrameEvent.WaitOne(0) || exerciseStreamer.RemainingFrames > 0)
+                                {
+                                    exerciseStreamer.FetchFrame();
+                                    exerciseStreamer.Stream.NextFrameEvent.Reset();
+                                }
                             }
                         }
-                        // The data, gesture and exercise streams follow the same rule, each looked
-                        // up by its fixed index.
-                        IStreamer<FrameKey> dataStreamer = _streamers[DATA_STREAMER_INDEX];
-                        if (readyMap[dataStreamer.Stream] && dataStreamer.FrameHelper.IsReadyForSetArgs)
+                        catch (NotInitializedException)
                         {
-                            if (dataStreamer.Stream.NextFrameEvent.WaitOne(0) || dataStreamer.RemainingFrames > 0)
-                            {
-                                dataStreamer.FetchFrame();
-                                dataStreamer.Stream.NextFrameEvent.Reset();
-                            }
-                        }
-                        IStreamer<FrameKey> gestureStreamer = _streamers[GESTURE_STREAMER_INDEX];
-                        if (readyMap[gestureStreamer.Stream] && gestureStreamer.FrameHelper.IsReadyForSetArgs)
-                        {
-                            if (gestureStreamer.Stream.NextFrameEvent.WaitOne(0) || gestureStreamer.RemainingFrames > 0)
-                            {
-                                gestureStreamer.FetchFrame();
-                                gestureStreamer.Stream.NextFrameEvent.Reset();
-                            }
-                        }
-                        IStreamer<FrameKey> exerciseStreamer = _streamers[EXERCISE_STREAMER_INDEX];
-                        if (readyMap[exerciseStreamer.Stream] && exerciseStreamer.FrameHelper.IsReadyForSetArgs)
-                        {
-                            if (exerciseStreamer.Stream.NextFrameEvent.WaitOne(0) || exerciseStreamer.RemainingFrames > 0)
-                            {
-                                exerciseStreamer.FetchFrame();
-                                exerciseStreamer.Stream.NextFrameEvent.Reset();
-                            }
+                            // As in the polling loop: the engine was closed under a fetch by a
+                            // shutdown, so nothing is left to read and the kill event follows.
                         }
 
                         // continue invoking until maximal timestamp is invoked.
