@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// What the stand-in camera sees (its scene.txt in the working directory), and events gathered
-/// from the generator's threads.
+/// What the stand-in camera sees (its scene.txt in the working directory), and the game's frame
+/// loop run in real time.
 /// </summary>
 public static class Engine
 {
@@ -37,6 +37,9 @@ public static class Engine
     }
 }
 
+/// <summary>
+/// Events gathered from the generator's threads.
+/// </summary>
 public class Events<T>
 {
     private readonly List<T> _items = new List<T>();
