@@ -36,15 +36,13 @@ public class TrackingTests : IDisposable
     {
         var states = new List<State>();
         generator.GeneratorStateChanged += states.Add;
-        Assert.Throws<NotInitializedException>(() => generator.Start());
-        states.Clear();
-
         generator.Initialize(PlatformType.WINDOWS);
         generator.Start();
         generator.Stop();
         generator.Reset();
         generator.Shutdown();
         Assert.Equal(new[] { State.Initialized, State.Started, State.Initialized, State.Resumed, State.Idle }, states);
+        Assert.Throws<NotInitializedException>(() => generator.Start());
 
         states.Clear();
         generator.Initialize(PlatformType.ANDROID);
