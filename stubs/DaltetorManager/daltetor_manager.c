@@ -477,13 +477,18 @@ API int DALTETOR_SDK_SERVICE_HandleImage(uint32_t timeStampMiliSeconds, const ui
         memcpy(last_image, capturedImage, image_size);)
 }
 
-API int DALTETOR_SDK_SERVICE_CLIENT_RegisterManaged(Callback rawImage, Callback skeleton, Callback exercise,
-                                                     Callback gestures, int32_t *clientId)
+static int is_initialized(void)
 {
     pthread_mutex_lock(&state_lock);
     int ready = initialized;
     pthread_mutex_unlock(&state_lock);
-    if (!ready)
+    return ready;
+}
+
+API int DALTETOR_SDK_SERVICE_CLIENT_RegisterManaged(Callback rawImage, Callback skeleton, Callback exercise,
+                                                     Callback gestures, int32_t *clientId)
+{
+    if (!is_initialized())
         return ERROR_NOT_INITIALIZED;
 
     pthread_mutex_lock(&callback_lock);
@@ -506,10 +511,7 @@ API int DALTETOR_SDK_SERVICE_CLIENT_RegisterManaged(Callback rawImage, Callback 
 
 API int DALTETOR_SDK_SERVICE_CLIENT_UnRegister(int32_t clientId)
 {
-    pthread_mutex_lock(&state_lock);
-    int ready = initialized;
-    pthread_mutex_unlock(&state_lock);
-    if (!ready)
+    if (!is_initialized())
         return ERROR_NOT_INITIALIZED;
 
     pthread_mutex_lock(&callback_lock);

@@ -40,7 +40,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private Dictionary<string, bool> _flags = new Dictionary<string, bool>();
+        private readonly Dictionary<string, bool> _flags = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value)
         {
@@ -51,14 +51,6 @@ namespace UnityEngine
             }
             _flags[name] = value;
         }
-
-        internal override Component CloneFor(GameObject owner)
-        {
-            var copy = (Animator)base.CloneFor(owner);
-            copy._flags = new Dictionary<string, bool>(_flags);
-            return copy;
-        }
-
     }
 
     public class AudioSource : Behaviour

@@ -157,7 +157,7 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        internal virtual Component CloneFor(GameObject owner)
+        internal Component CloneFor(GameObject owner)
         {
             var copy = (Component)MemberwiseClone();
             copy.gameObject = owner;
@@ -209,13 +209,6 @@ namespace UnityEngine
             {
                 EngineLoop.Send(this, "OnEnable");
             }
-        }
-
-        internal override Component CloneFor(GameObject owner)
-        {
-            var copy = (MonoBehaviour)base.CloneFor(owner);
-            copy.Loaded = copy.Started = false;
-            return copy;
         }
     }
 
