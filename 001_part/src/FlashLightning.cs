@@ -32,9 +32,8 @@ public class FlashLightning : MonoBehaviour {
 
 	// Update is called once per frame
 	void FixedUpdate () {
-        // Set every physics step, so the flag goes true again on the step after ExecAnimation
-        // clears it.
-        gameObject.GetComponent<Animator>().SetBool("LightningAnimator", true);
+        // Set every physics step, up while this sprite shows and down once ExecAnimation hides it.
+        gameObject.GetComponent<Animator>().SetBool("LightningAnimator", myRenderer.enabled);
 	}
 
     private IEnumerator ExecAnimation()

@@ -277,7 +277,7 @@ public class Player : NetworkBehaviour
 		
 		AngryMiao.gameObject.GetComponent<AudioSource>().Play();
 
-		RpcStatusPipottino ();
+		RpcStatusPipottino (Random.Range (0, Pipottini.Count));
 		point = point - 1;
 		ServerTurn = true;
 		Debug.Log ("FAIL");
@@ -285,12 +285,11 @@ public class Player : NetworkBehaviour
 	}
 
 	[ClientRpc]
-	private void RpcStatusPipottino()
+	private void RpcStatusPipottino(int i)
 	{
 		if (Pipottini.Count == 0)
 			return;
 
-		int i = Random.Range (0, Pipottini.Count);
 		Transform moriSB = Pipottini [i];
 		
 		foreach (Transform child in Pipottini) 

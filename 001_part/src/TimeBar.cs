@@ -14,7 +14,7 @@ public class TimeBar : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		currentValue -= timeValue * Time.deltaTime;
+		CurrentValue -= timeValue * Time.deltaTime;
 		WholeBar.transform.localScale = new Vector3 (currentValue, 1.0f, 1.0f);
 		HeadBar.transform.position = new Vector3(headStartX + xSize * (1.0f - currentValue) / 2.0f, HeadBar.transform.position.y, 0.0f);
 		TailBar.transform.position = new Vector3(tailStartX - xSize * (1.0f - currentValue) / 2.0f, TailBar.transform.position.y, 0.0f);
