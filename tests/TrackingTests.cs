@@ -62,24 +62,33 @@ public class TrackingTests : IDisposable
     public void FedImageComesBackInColourFramesWithItsWarnings()
     {
         Engine.SetScene("warning 10", "warning 30");
-        var frames = new Events<Tuple<byte[], ImageWarnings, ImageStreamWarnings, int>>();
+        var frames = new Events<Tuple<byte[], ImageWarnings, ImageStreamWarnings, int, int>>();
         generator.ColorImageFrameReady += (sender, e) =>
         {
             using (var frame = (ColorImageFrame)e.OpenFrame())
             {
-                frames.Add(Tuple.Create((byte[])frame.ColorImage.Image.Clone(), frame.Warnings, e.Stream.Warnings, frame.Width));
+                frames.Add(Tuple.Create((byte[])frame.ColorImage.Image.Clone(), frame.Warnings, e.Stream.Warnings, frame.Width, frame.PixelDataLength));
             }
         };
+        // A first run at the default size, long enough to fill all 17 pooled images, then a
+        // larger image after a Shutdown.
+        generator.Initialize(PlatformType.WINDOWS);
+        generator.ColorImageStream.Enable();
+        Assert.Equal(640 * 480 * 3, frames.Next(from: 17).Item5);
+        generator.Shutdown();
+        byte[] pattern = Enumerable.Range(0, 480 * 640 * 4).Select(i => (byte)(i % 251)).ToArray();
+        Assert.Throws<NotInitializedException>(() => DirectImageFeed.HandleCapturedImage(0, pattern));
+        int before = frames.Count;
         generator.Initialize(PlatformType.WINDOWS, new ImageInfo(ImageResolution.Resolution480x640, ImageInfo.ImageFormat.RGBA8888));
         generator.ColorImageStream.Enable();
 
-        byte[] pattern = Enumerable.Range(0, 480 * 640 * 4).Select(i => (byte)(i % 251)).ToArray();
         DirectImageFeed.HandleCapturedImage(0, pattern);
 
-        var fed = frames.Next(f => f.Item1.SequenceEqual(pattern));
+        var fed = frames.Next(f => f.Item1.SequenceEqual(pattern), before);
         Assert.Equal(ImageWarnings.LightLow, fed.Item2);
         Assert.Equal(ImageStreamWarnings.LowFrameRate, fed.Item3);
         Assert.Equal(480, fed.Item4);
+        Assert.Equal(pattern.Length, fed.Item5);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using DalteTor.Net.BaseTypes;
+using DalteTor.Net.Exceptions;
 using DalteTor.Net.Interop.Types;
 using DalteTor.Net.Patterns;
 
@@ -36,11 +37,11 @@ namespace DalteTor.Net
         {
             if (IsInternal())
             {
-                DALTETOR_SDK_SERVICE_HandleImage(timeStampMiliSeconds, capturedImage);
+                EngineErrorHandler.Handle(DALTETOR_SDK_SERVICE_HandleImage(timeStampMiliSeconds, capturedImage), "Failed calling HandleImage");
             }
             else
             {
-                External_HandleImage(timeStampMiliSeconds, capturedImage);
+                EngineErrorHandler.Handle(External_HandleImage(timeStampMiliSeconds, capturedImage), "Failed calling HandleImage");
             }
         }
     }

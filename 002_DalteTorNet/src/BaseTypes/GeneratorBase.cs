@@ -232,7 +232,18 @@ namespace DalteTor.Net.BaseTypes
                             }
                             
                             //register the streamer callbacks
-                            EngineErrorHandler.Handle(Client.RegisterManaged(_rawImageCallback, _skeletonCallback, _exerciseCallback, _gesturesCallback, ref _clientID), "Attempt to register caching callback failed");
+                            try
+                            {
+                                EngineErrorHandler.Handle(Client.RegisterManaged(_rawImageCallback, _skeletonCallback, _exerciseCallback, _gesturesCallback, ref _clientID), "Attempt to register caching callback failed");
+                            }
+                            catch
+                            {
+                                // Closes the service Init opened; the thread never started, so no
+                                // Shutdown is left to join it.
+                                _thread = null;
+                                InternalShutdown();
+                                throw;
+                            }
 
                             _thread.Name = String.Format("Background {0} Thread", GetType().ToString());
                             _thread.IsBackground = true; // thread dies with the program

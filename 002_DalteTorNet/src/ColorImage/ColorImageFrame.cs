@@ -30,7 +30,7 @@ namespace DalteTor.Net.ColorImage
 
         public override Int32 PixelDataLength
         {
-            get { return this.Height * this.Width * BitsPerPixel; }
+            get { return this.Height * this.Width * BitsPerPixel / 8; }
         }
 
         public ColorImage ColorImage

@@ -44,7 +44,7 @@ namespace DalteTor.Net.ColorImage
 
             entry.Key = frameKey;
 
-            if (entry.Value == null)
+            if (entry.Value == null || entry.Value.Image.Length != colorImageData.Item1.Length)
             {
                 entry.Value = new ColorImage(colorImageData.Item1.Length);
             }

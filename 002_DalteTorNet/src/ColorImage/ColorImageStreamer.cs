@@ -49,7 +49,7 @@ namespace DalteTor.Net.ColorImage
                 return false;
             }
 
-            if (_imageData == null)
+            if (_imageData == null || _imageData.Length != _imageSize)
             {
                 _imageData = new byte[_imageSize];
             }
