@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using DalteTor.Net.BaseTypes;
 using DalteTor.Net.Exceptions;
+using DalteTor.Net.Interop;
 using DalteTor.Net.Interop.Types;
 using DalteTor.Net.Patterns;
 
@@ -12,12 +13,12 @@ namespace DalteTor.Net
     /// </summary>
     public class DirectImageFeed
     {
-        [DllImport("DaltetorManager", CallingConvention = CallingConvention.StdCall, EntryPoint = "DALTETOR_SDK_SERVICE_HandleImage")]
+        [DllImport(DllNames.MANAGER_DLL_NAME, CallingConvention = CallingConvention.StdCall, EntryPoint = "DALTETOR_SDK_SERVICE_HandleImage")]
         static extern DALTETOR_ERROR_e External_HandleImage(
              UInt32 timeStampMiliSeconds,
              byte[] capturedImage);
 
-        [DllImport("__Internal", EntryPoint = "DALTETOR_SDK_SERVICE_HandleImage")]
+        [DllImport(DllNames.INTERNAL_DLL_NAME, EntryPoint = "DALTETOR_SDK_SERVICE_HandleImage")]
         internal static extern DALTETOR_ERROR_e DALTETOR_SDK_SERVICE_HandleImage(
             UInt32 timeStampMiliSeconds,
             byte[] capturedImage);

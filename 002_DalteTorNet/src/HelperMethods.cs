@@ -10,8 +10,7 @@ namespace DalteTor.Net
             try
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
-                Version version = assembly.GetName().Version;
-                return version;
+                return assembly.GetName().Version;
             }
             catch (Exception ex)
             {

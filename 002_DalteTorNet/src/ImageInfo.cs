@@ -61,11 +61,11 @@ namespace DalteTor.Net
         }
 
         /// <summary>
-        /// Uses rotation code 4 when none is given; the parameterless constructor adds 640x480
-        /// RGB888 on top.
+        /// Uses rotation code RotationUnknown (4) when none is given; the parameterless
+        /// constructor adds 640x480 RGB888 on top.
         /// </summary>
         public ImageInfo(ImageResolution resolution, ImageFormat format)
-            : this(resolution, format, 4)
+            : this(resolution, format, (int)DeviceRotation.RotationUnknown)
         {
         }
 

@@ -11,9 +11,10 @@ namespace DalteTor.Net
     class ImageWarningsParser
     {
         /// <summary>
-        /// Shared receive buffer whose length, 10, is the capacity offered to the native call.
+        /// Shared receive buffer whose length, WARNINGS_MAX_COUNT, is the capacity offered to the
+        /// native call.
         /// </summary>
-        private static long[] _warningArr = new long[10];
+        private static long[] _warningArr = new long[Constants.WARNINGS_MAX_COUNT];
         private static int warningsCount = 0;
 
         public static void GetImageWarnings(out ImageWarnings imageWarnings, out ImageStreamWarnings streamWarnings) {
@@ -21,12 +22,12 @@ namespace DalteTor.Net
             streamWarnings = ImageStreamWarnings.None;
             // Reset to the buffer's capacity before every call, because the native side overwrites
             // it with the number of codes actually written.
-            warningsCount = 10;
+            warningsCount = Constants.WARNINGS_MAX_COUNT;
             EngineErrorHandler.Handle(Interop.Manager.Client.GetLatestWarnings(_warningArr, ref warningsCount), "Failed calling GetLatestWranings");
             for (int i = 0; i < warningsCount; i++) {
-                // Codes arrive as 64-bit values and are narrowed to int for the enum cast;
+                // Codes arrive as 64-bit values and are cast to the enum;
                 // LIGHT_SATURATION and any unlisted code set no flag.
-                switch ((DALTETOR_WARNING_e) ((int) _warningArr[i])) {
+                switch ((DALTETOR_WARNING_e) _warningArr[i]) {
                 case DALTETOR_WARNING_e.LIGHT_SATURATION:
                     break;
                 case DALTETOR_WARNING_e.LIGHT_LOW:

@@ -82,12 +82,10 @@ namespace DalteTor.Net.AllFrames
                 }       
 
                 _data.Add(colorFrameReadyArgs);
-                             
-                var unifiedTimeStamp = timeStamp;
 
-                _stream.StoreAllFramesData(commonFrameId, unifiedTimeStamp, _data);
+                _stream.StoreAllFramesData(commonFrameId, timeStamp, _data);
 
-                _helper.SetArgs(AllFramesReadyEventArgs.Create(_stream, commonFrameId, unifiedTimeStamp));
+                _helper.SetArgs(AllFramesReadyEventArgs.Create(_stream, commonFrameId, timeStamp));
             }
             catch (Exception e)
             {

@@ -17,7 +17,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
         private FrameEdges _edges;
         private NativeSkeletonFrame _frame;
         private uint _frameSize;
-        private readonly long[] _clientWarnings = new long[10];
+        private readonly long[] _clientWarnings = new long[Constants.WARNINGS_MAX_COUNT];
 
         #endregion
 
@@ -104,7 +104,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
 
         private FrameEdges FetchFrameEdges()
         {
-            int count = 10;
+            int count = Constants.WARNINGS_MAX_COUNT;
             _clientWarnings.Initialize();
             EngineErrorHandler.Handle(DalteTor.Net.Interop.Manager.Client.GetLatestWarnings(_clientWarnings, ref count), "Failed calling GetLatestWarning");
             FrameEdges edges = FrameEdges.None;

@@ -17,8 +17,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
 
         protected bool IsJointValid(Point point)
         {
-            bool valid_joint = ((point.ImgCoordNormHorizontal >= 0.0f) && (point.ImgCoordNormVertical >= 0.0f));
-            return valid_joint;
+            return ((point.ImgCoordNormHorizontal >= 0.0f) && (point.ImgCoordNormVertical >= 0.0f));
         }
 
         public TimeVariantFIRSmoother(int numOfJoints = 6)
@@ -70,8 +69,7 @@ namespace DalteTor.Net.ExtremeMotion.Data
 
             public override float SampleAtElapsedTime(long elapsedTime)
             {
-                double x = Math.Exp(-Math.Pow(elapsedTime - _mu, 2.0) * _sigma);
-                return (float)x;
+                return (float)Math.Exp(-Math.Pow(elapsedTime - _mu, 2.0) * _sigma);
             }
         }
 

@@ -17,7 +17,7 @@ namespace DalteTor.Net.ExtremeMotion.Exercise
         private readonly GeneratorBase _generator;
         private NativeExerciseFrame _frame;    
         private uint _frameSize;
-        private readonly long[] _clientWarnings = new long[10];
+        private readonly long[] _clientWarnings = new long[Constants.WARNINGS_MAX_COUNT];
         private FrameStateHelper<ExerciseStream, ExerciseData, ExerciseFrameReadyEventArgs> _helper;
 
         #endregion
@@ -101,7 +101,7 @@ namespace DalteTor.Net.ExtremeMotion.Exercise
         private ExerciseWarnings FetchExerciseWarnings()
         {
             ExerciseWarnings exerciseWarnings = ExerciseWarnings.None;
-            int count = 10;
+            int count = Constants.WARNINGS_MAX_COUNT;
             _clientWarnings.Initialize();
             EngineErrorHandler.Handle(DalteTor.Net.Interop.Manager.Client.GetLatestWarnings(_clientWarnings, ref count), "Failed calling GetLatestWarning");
             for (int k = 0; k < count; ++k)

@@ -65,10 +65,10 @@ namespace DalteTor.Net.Interop.Types
 		public int numOfSkeletons;
 		IntPtr skeletonDataPtrDummy;
 		/// <summary>
-		/// With SizeConst = 1 only one skeleton is marshalled back, even when numOfSkeletons
+		/// With SizeConst = MAX_SKELETON_ARRAY_SIZE (1) only one skeleton is marshalled back, even when numOfSkeletons
 		/// reports more.
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)] 
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = Constants.MAX_SKELETON_ARRAY_SIZE)] 
 		public NativeSkeleton[] skeletonData;
 	}
 
@@ -96,7 +96,7 @@ namespace DalteTor.Net.Interop.Types
 		public NativeFrameHeader header;
 		public int numOfGestures;
 		public IntPtr gesturesPtrDummy;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 1024)] 
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = Constants.MAX_GESTURES_ARRAY_SIZE)] 
 		public int[] gesturesPtrArray;
 	}
 }
